@@ -1,5 +1,10 @@
 using System;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using PushNotificationController;
 using UpdaterServiceUtility;
+using Windows.UI.Notifications;
 
 namespace Example
 {
@@ -10,6 +15,8 @@ namespace Example
     {
         public static void Main()
         {
+            CWARegisterPushNotificationOnDazzleStartup.Register();
+
             IRegistryValues registryValues = new RegistryValues();
             Console.WriteLine($"SetUpdateInstallCompleteStatus(true): {registryValues.SetUpdateInstallCompleteStatus(true)}");
             Console.WriteLine($"IsUpdateInstallComplete: {registryValues.IsUpdateInstallComplete()}");
@@ -17,6 +24,27 @@ namespace Example
             Console.WriteLine($"GetIcaClientInstallationPath: '{registryValues.GetIcaClientInstallationPath()}'");
             Console.WriteLine($"GetLastUsedDirectory: '{registryValues.GetLastUsedDirectory()}'");
             Console.WriteLine($"GetUpdateBinariesFolderPath: '{registryValues.GetUpdateBinariesFolderPath()}'");
+
+            InactivityToastHandler.Instance.OnInactivityHandler = (storeUrl, staySignedIn) =>
+                Console.WriteLine($"Inactivity handler: storeUrl={storeUrl}, staySignedIn={staySignedIn}");
+            Task shown = Task.Run(() => InactivityToastHandler.Instance.ShowInactivityTimerToast("Sample store", "https://store.example.com/Store"));
+            Console.WriteLine("Toast shown: " + WaitForToast(shown).Content.GetXml());
+            ToastActivation.PressButton(InactivityToastHandler.amuid, WaitForToast(shown), "Sign out");
+            shown.Wait();
+            Console.WriteLine($"Toasts left after the press: {ToastNotificationManager.History.GetHistory(InactivityToastHandler.amuid).Count}");
+        }
+
+        /// <summary>
+        /// Waits, as a user looking at the screen would, for the toast that the task shows.
+        /// </summary>
+        public static ToastNotification WaitForToast(Task shown)
+        {
+            ToastNotification toast;
+            while ((toast = ToastNotificationManager.History.GetHistory(InactivityToastHandler.amuid).FirstOrDefault()) == null)
+            {
+                shown.Wait(10);
+            }
+            return toast;
         }
     }
 }
