@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
+using AccountMigration;
+using Dazzle.BaseClassLibrary.AppReceiverWrapper;
+using Dazzle.Browsers;
+using Dazzle.Model;
 using PushNotificationController;
 using UpdaterServiceUtility;
 using Windows.UI.Notifications;
@@ -32,6 +36,17 @@ namespace Example
             ToastActivation.PressButton(InactivityToastHandler.amuid, WaitForToast(shown), "Sign out");
             shown.Wait();
             Console.WriteLine($"Toasts left after the press: {ToastNotificationManager.History.GetHistory(InactivityToastHandler.amuid).Count}");
+
+            var account = new Account("https://sf.example.com/Store");
+            var settings = new MigrationSettings();
+            settings.MigrationUrls[account.ServiceRecordId] = "https://ws.example.com";
+            var controller = AccountMigrationController.GetInstance(new HostWindow(), settings);
+            controller.StartAccountMigrationWorkFlow(new List<IProvider> { account }, account);
+            var browser = (EmbeddedBrowser)controller.AccountMigrationWindowView;
+            Console.WriteLine($"Migration page: {browser.Url}");
+            browser.PressButton("Continue");
+            Console.WriteLine($"Receiver's accounts: {string.Join(", ", ReceiverEngine.ConfiguredStores)}");
+            Console.WriteLine($"Account: {account.WSMigrationStatus}, new workspace {account.WSMigrationUrl}");
         }
 
         /// <summary>
