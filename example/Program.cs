@@ -32,8 +32,9 @@ namespace Example
             InactivityToastHandler.Instance.OnInactivityHandler = (storeUrl, staySignedIn) =>
                 Console.WriteLine($"Inactivity handler: storeUrl={storeUrl}, staySignedIn={staySignedIn}");
             Task shown = Task.Run(() => InactivityToastHandler.Instance.ShowInactivityTimerToast("Sample store", "https://store.example.com/Store"));
-            Console.WriteLine("Toast shown: " + WaitForToast(shown).Content.GetXml());
-            ToastActivation.PressButton(InactivityToastHandler.amuid, WaitForToast(shown), "Sign out");
+            ToastNotification toast = WaitForToast(shown);
+            Console.WriteLine("Toast shown: " + toast.Content.GetXml());
+            ToastActivation.PressButton(InactivityToastHandler.amuid, toast, "Sign out");
             shown.Wait();
             Console.WriteLine($"Toasts left after the press: {ToastNotificationManager.History.GetHistory(InactivityToastHandler.amuid).Count}");
 
@@ -50,15 +51,17 @@ namespace Example
         }
 
         /// <summary>
-        /// Waits, as a user looking at the screen would, for the toast that the task shows.
+        /// Waits, as a user looking at the screen would, for the toast that the task shows; null when
+        /// the task ends without one.
         /// </summary>
         public static ToastNotification WaitForToast(Task shown)
         {
             ToastNotification toast;
-            while ((toast = ToastNotificationManager.History.GetHistory(InactivityToastHandler.amuid).FirstOrDefault()) == null)
+            do
             {
-                shown.Wait(10);
+                toast = ToastNotificationManager.History.GetHistory(InactivityToastHandler.amuid).FirstOrDefault();
             }
+            while (toast == null && !shown.Wait(10));
             return toast;
         }
     }
