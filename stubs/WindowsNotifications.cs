@@ -22,7 +22,6 @@ namespace Windows.UI.Notifications
     public enum NotificationUpdateResult
     {
         Succeeded,
-        Failed,
         NotificationNotFound
     }
 
