@@ -193,7 +193,7 @@ namespace AccountMigration
                         // This can still be null if the new workspace account was never added.
                         providerToSwitch = GetProviderToSwitch(providerList, newWSUrl);                        
                     }
-                    onSFValidityExpired((object)this, new AccountDeleteEventArgs() { providerToDelete = providerToDelete, providerToSwitch = providerToSwitch });
+                    onSFValidityExpired(this, new AccountDeleteEventArgs() { providerToDelete = providerToDelete, providerToSwitch = providerToSwitch });
                     return true;
                 }
             }
@@ -251,11 +251,11 @@ namespace AccountMigration
             {
                 // With self-service account configuration, subscribers add the account from the
                 // URL, and this controller neither changes grids nor calls the receiver.
-                onAddAccountUsingAccountConfig?.Invoke((object)this, new ConfigUrlInfo() { configUrl = this.newWSUrl });
+                onAddAccountUsingAccountConfig?.Invoke(this, new ConfigUrlInfo() { configUrl = this.newWSUrl });
             }
             else
             {
-                onContinueAddAccount?.Invoke((object)this, new EventArgs());
+                onContinueAddAccount?.Invoke(this, new EventArgs());
                 //this will change the grid to Workspaces page                
                 hostIndexControl.BringGridToFront(Grids.ObrotroViewAppsGrid);
                 receiver.ConfigureCR(this.newWSUrl, 8194);
