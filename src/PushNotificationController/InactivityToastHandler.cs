@@ -215,11 +215,11 @@ namespace PushNotificationController
                 result = CWANotificationManager.CreateToastNotifier().Update(Data, tag, group);
             } while (result.Equals(NotificationUpdateResult.Succeeded) && !Data.Values["timerProgress"].Contains("0:00"));
         }
-        public void InvokeHandler(QueryString tfArgument)
+        public void InvokeHandler(QueryString toastArguments)
         {
             // Any action other than "staysignedin" counts as sign out.
-            var isStaySignedIn = tfArgument["action"] == "staysignedin";
-            OnInactivityHandler?.Invoke(tfArgument["storeUrl"], isStaySignedIn);
+            var isStaySignedIn = toastArguments["action"] == "staysignedin";
+            OnInactivityHandler?.Invoke(toastArguments["storeUrl"], isStaySignedIn);
         }
     }
 }
