@@ -160,14 +160,12 @@ namespace PushNotificationController
             staySignedInArgs.Add("action", "staysignedin");
             staySignedInArgs.Add("ID", id);
             staySignedInArgs.Add("storeUrl", ToastMessageStoreUrl);
-            string button1Name = NotificationResource.StaySignedIn;
             var signOutArgs = new QueryString();
             signOutArgs.Add("action", "signout");
             signOutArgs.Add("ID", id);
             signOutArgs.Add("storeUrl", ToastMessageStoreUrl);
-            string button2Name = NotificationResource.SignOut;
-            var Message = toastBuilder.AddButton(new ToastButton(button1Name, staySignedInArgs.ToString()))
-                .AddButton(new ToastButton(button2Name, signOutArgs.ToString()))
+            var Message = toastBuilder.AddButton(new ToastButton(NotificationResource.StaySignedIn, staySignedInArgs.ToString()))
+                .AddButton(new ToastButton(NotificationResource.SignOut, signOutArgs.ToString()))
                 .GetToastContent().GetXml();
             toast = new ToastNotification(Message)
             {
